@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Torlalor.InformationProducts.Common.Exceptions;
 using Xunit;
 
 namespace Torlalor.InformationProducts.Common.Exceptions.Tests
